@@ -1,0 +1,8 @@
+using System;
+
+namespace License.Library.Exceptions
+{
+    public class LicenseResponseInvalidException : Exception
+    {
+    }
+}
