@@ -93,8 +93,7 @@ namespace License.Tests
 
             new ErrorHandler().Register(handler).Run(exceptions);
 
-            Assert.Equal(new[] { Error.LizenzModifiziert, Error.Fehler }, handler.Calls.ConvertAll(call => call.Item1));
-            Assert.Equal(exceptions, handler.Calls.ConvertAll(call => call.Item2));
+            Assert.Equal(new[] { (Error.LizenzModifiziert, exceptions[0]), (Error.Fehler, exceptions[1]) }, handler.Calls);
         }
 
         [Fact]
