@@ -35,9 +35,7 @@ namespace License.UI.Error
             Header = "Lizenz abgelaufen",
             Body = delegate (Exception ex)
             {
-                var exception = ex as ApiHttpException;
-
-                return $"Es gab ein Fehler in der Http Abfrage der API: {exception.Message}\r\nFehler: {exception.InnerException}";
+                return $"Es gab ein Fehler in der Http Abfrage der API: {ex.Message}\r\nFehler: {ex.InnerException}";
             },
             ExceptionType = typeof(ApiHttpException),
         };
